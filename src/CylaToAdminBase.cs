@@ -49,8 +49,12 @@ namespace DotNetNuke.Modules.CylaTo
         {
             base.OnLoad(e);
             if (IsPostBack) return;
-            _rpData.DataSource = ItemId == "" ? ModCtrl.GetList().FindAll(i => i.TypeCode == EntityTypeCode).ToArray() : new[] { GetData() };
-            _rpData.DataBind();
+            if (ItemId != "") DoDisplay(_rpData);
+            else
+            {
+                _rpData.DataSource = ModCtrl.GetList().FindAll(i => i.TypeCode == EntityTypeCode);
+                _rpData.DataBind();
+            }
             EventAfterLoadDisplayData();
         }
 
