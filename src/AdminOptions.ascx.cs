@@ -84,7 +84,7 @@ namespace DotNetNuke.Modules.CylaTo
             _EditAction = e.CommandName.ToLower();
         }
 
-        protected override void EventAfterUpdateData(NBrightDNN.NBrightInfo objInfo)
+        protected override void EventAfterUpdateData(NBrightInfo objInfo)
         {
 
             if (objInfo != null)
@@ -119,7 +119,7 @@ namespace DotNetNuke.Modules.CylaTo
                     ModCtrl.UpdateInfo(objInfo);
 
                     // Update lang data
-                    langInfo = GetData(objInfo.ItemID.ToString(""), EntityLangauge, -1, "");
+                    langInfo = GetData(objInfo.ItemID.ToString(), EntityLangauge, -1, "");
                     langInfo = ProductFunctions.InsertEntityLangData(langInfo, EntList, EntLangList, strListName, "");
                     ModCtrl.UpdateInfo(langInfo);
  
