@@ -174,7 +174,7 @@ namespace DotNetNuke.Modules.CylaTo
             if (info != null)
             {
 
-                var l_Info = GetData(EntityLangauge, -1, "");
+                var langInfo = GetData(EntityLangauge, -1, "");
 
                 // Display the item.
                 DoDisplay(rpOptionValH);
@@ -194,9 +194,9 @@ namespace DotNetNuke.Modules.CylaTo
 
                     // Language texts are bound only when a language record exists; otherwise the
                     // language repeater stays empty while the values list is shown.
-                    if (l_Info != null)
+                    if (langInfo != null)
                     {
-                        rpList = ProductFunctions.GetEntityLangList(info, l_Info, "optionval");
+                        rpList = ProductFunctions.GetEntityLangList(info, langInfo, "optionval");
                         rpOptionValLang.DataSource = rpList;
                         rpOptionValLang.DataBind();
                     }
